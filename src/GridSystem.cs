@@ -35,14 +35,14 @@ public class GridSystem : MonoBehaviour
         float xy = (ypos - _start.position.y)/GapFactor.y;
         // Columns count from the left and rows from the top; e.g. gap 2, start 0, x 5 gives column
         // 2.
-        return new Vector2(Mathf.FloorToInt(xx), LinesNumber.y-Mathf.FloorToInt(xy));
+        return new Vector2(Mathf.FloorToInt(xx), LinesNumber.y-1-Mathf.FloorToInt(xy));
     }
 
     internal void Center(Transform t)
     {
         Vector2 pos=GetPosition(t);
         // Undo the top-down row flip before converting back to world space.
-        pos.y = LinesNumber.y - pos.y;
+        pos.y = LinesNumber.y - 1 - pos.y;
         // Half a gap lands on the cell centre, and z is always forced to 0.
         t.position = new Vector3(pos.x*GapFactor.x+_start.position.x+0.5f*GapFactor.x, pos.y * GapFactor.y + _start.position.y+0.5f*GapFactor.y, 0);
     }
