@@ -20,12 +20,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)(Object)(original as GameObject).Clone(parent, Vector3.zero, false);
+            return (T)(Object)(original as GameObject).Clone(parent, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)(Object)(original as GameObject).Clone(null, position, true);
+            return (T)(Object)(original as GameObject).Clone(null, position);
         }
 
         internal Object Copy() => (Object)MemberwiseClone();
@@ -84,10 +84,10 @@ namespace UnityEngine
             foreach (var child in transform.children.ToList()) child.gameObject.Wake();
         }
 
-        internal GameObject Clone(Transform parent, Vector3 position, bool atPosition)
+        internal GameObject Clone(Transform parent, Vector3? position)
         {
             var copy = Build(parent);
-            if (atPosition) copy.transform.position = position;
+            if (position.HasValue) copy.transform.position = position.Value;
             copy.Wake();
             return copy;
         }
