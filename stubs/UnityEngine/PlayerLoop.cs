@@ -38,7 +38,8 @@ namespace UnityEngine
                 behaviour.started = true;
                 behaviour.Call("Start");
             }
-            foreach (var behaviour in live.Where(b => b && b.enabled && b.gameObject.activeInHierarchy).ToList()) behaviour.Call("Update");
+            // Each is checked as its turn comes, so one that an earlier Update ended or switched off is skipped.
+            foreach (var behaviour in live.Where(b => b && b.enabled && b.gameObject.activeInHierarchy)) behaviour.Call("Update");
             foreach (var due in invokes.Where(i => i.time <= Time.time + 1e-4f).ToList())
             {
                 if (invokes.Remove(due)) due.target.Call(due.method);
