@@ -118,8 +118,12 @@ public static class Scenes
         Add<PhylloTunnel>(music.Camera.gameObject, ("_tunnel", music.Tunnel), ("_tunnelSpeed", 0.1f), ("_cameraDistance", -10f));
         music.Rotator = Add<RotatorMusic>(new GameObject("Rotator"), ("_peer", peer)).transform;
         music.Fire = Point("FireEffect", 0, 0);
-        for (int i = 0; i < 3; i++) Point("Burst" + i, 0, 0).SetParent(music.Fire);
-        for (int i = 0; i < 3; i++) music.Fire.GetChild(i).gameObject.AddComponent<ParticleSystem>();
+        for (int i = 0; i < 3; i++)
+        {
+            var burst = Point("Burst" + i, 0, 0);
+            burst.SetParent(music.Fire);
+            burst.gameObject.AddComponent<ParticleSystem>();
+        }
         Add<FireEffect>(music.Fire.gameObject, ("MidValue", 0.5f), ("timewaiting", 0.5f));
         music.Materials = new List<Material> { new Material(), new Material() };
         Add<MaterialMusic>(new GameObject("MaterialMusic"), ("_materials", music.Materials));
