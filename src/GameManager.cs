@@ -663,6 +663,7 @@ public class GameManager : MonoBehaviour
         if (Firees.All(x => !x.IsEnemyValid))
         {
             Debug.LogError("Success");
+            _inputDuration = float.PositiveInfinity;
             Invoke(nameof(EndLevel), 3);
             Invoke(nameof(Win), 1);
             Icees.ForEach(x =>
@@ -725,6 +726,7 @@ public class GameManager : MonoBehaviour
     void LoadFirstSceneDelayed()
     {
 
+        _sceneCounter = 1;
         SceneManager.LoadScene("Production1");
     }
 

@@ -107,7 +107,8 @@ public class LevelTests
         Keys("up right down down");
         Assert.Equal(1, Count("Success"));
         Assert.False(_level.Panels[0].activeSelf);
-        PlayerLoop.Run(0.5f);
+        Keys("down");
+        Assert.Equal("(2, 0)True (4, 0)True (2, 2)False (2, 2)False", Figures);
         Assert.True(_level.Panels[0].activeSelf);
         Assert.True(_level.Indians[0].activeSelf);
         Assert.Contains("Win", _level.Indians[0].GetComponent<Animator>().triggers);
@@ -117,11 +118,17 @@ public class LevelTests
     }
 
     [Fact]
-    public void LoadFirstSceneLoadsProduction1AfterASecond()
+    public void LoadFirstSceneLoadsProduction1AfterASecondAndStartsTheLevelsOver()
     {
+        SetSceneCounter(3);
         Keys("first");
         Assert.Equal(1, Count("scene Production1"));
         PlayerLoop.Run(0.5f);
         Assert.Equal(2, Count("scene Production1"));
+        var level = Scenes.Level();
+        PlayerLoop.Run(0.5f);
+        "up right down down".Split(' ').ToList().ForEach(level.Key);
+        PlayerLoop.Run(3);
+        Assert.Equal("Production2", SceneManager.GetActiveScene().name);
     }
 }
