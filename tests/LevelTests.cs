@@ -24,7 +24,7 @@ public class LevelTests
 
     static void SetSceneCounter(int value) => typeof(GameManager).GetField("_sceneCounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
 
-    void Keys(string keys) => keys.Split(' ').ToList().ForEach(_level.Key);
+    void Keys(string keys, Level level = null) => keys.Split(' ').ToList().ForEach((level ?? _level).Key);
 
     string Figures => string.Join(" ", _level.Ices.Select(i => $"{i.IcePosition}{i.IsInputValid}").Concat(_level.Fires.Select(f => $"{f.FirePosition}{f.IsEnemyValid}")));
 
@@ -127,7 +127,7 @@ public class LevelTests
         Assert.Equal(2, Count("scene Production1"));
         var level = Scenes.Level();
         PlayerLoop.Run(0.5f);
-        "up right down down".Split(' ').ToList().ForEach(level.Key);
+        Keys("up right down down", level);
         PlayerLoop.Run(3);
         Assert.Equal("Production2", SceneManager.GetActiveScene().name);
     }
