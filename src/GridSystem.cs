@@ -10,7 +10,7 @@ public class GridSystem : MonoBehaviour
     private void Awake()
     {
         // Cell size per axis; e.g. start x 0, end x 10, LinesNumber.x 5 gives a gap of 2.
-        GapFactor = new Vector2((_end.position.x - _start.position.x) /(float) LinesNumber.x,(_end.position.y-_start.position.y)/(float)LinesNumber.y); 
+        GapFactor = new Vector2((_end.position.x - _start.position.x) / LinesNumber.x,(_end.position.y-_start.position.y)/LinesNumber.y); 
         // The <= draws LinesNumber + 1 lines, which bound LinesNumber cells.
         for (int i= 0; i <=LinesNumber.x; i++)
         {
@@ -50,7 +50,7 @@ public class GridSystem : MonoBehaviour
     private void OnDrawGizmos()
     {
         // Recomputed locally because Awake has not run in the editor.
-        Vector2 GapFactor = new Vector2((_end.position.x - _start.position.x) / (float)LinesNumber.x, (_end.position.y - _start.position.y) / (float)LinesNumber.y);
+        Vector2 GapFactor = new Vector2((_end.position.x - _start.position.x) / LinesNumber.x, (_end.position.y - _start.position.y) / LinesNumber.y);
         for (int i = 0; i <= LinesNumber.x; i++)
         {
             Gizmos.DrawLine(_start.position + GapFactor.x * i * Vector3.right + _offset.y * Vector3.up - 4*Vector3.up, _start.position + GapFactor.x * i * Vector3.right + _offset.y * Vector3.up + 4*Vector3.up);

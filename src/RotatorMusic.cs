@@ -14,8 +14,8 @@ public class RotatorMusic : MonoBehaviour
 
 	private void Update()
 	{
-		Vector3 localEulerAngles = base.transform.localEulerAngles;
+		Vector3 localEulerAngles = transform.localEulerAngles;
 		localEulerAngles.z = Mathf.Clamp(AudioPeer.Instance._AmplitudeBuffer + 0.75f, 0.75f, 1.5f) * _factor;
-		base.transform.localEulerAngles = localEulerAngles;
+		transform.localEulerAngles = localEulerAngles;
 	}
 }
