@@ -573,10 +573,10 @@ public class GameManager : MonoBehaviour
             var tpos = icee.Ice.transform.position;
             tpos.z = 0;
             BlackeesPositions.Add(icee.IcePosition);
-            var b = Instantiate(BlackeePrefab, Pan.transform);
-            b.transform.localPosition = new Vector3(IndiePosition.position.x, IndiePosition.position.y, 0);
-            b.transform.localScale = Vector3.one * .3333f * Grid.GapFactor.x;
-            b.transform.DOLocalMove(tpos, .325f).OnComplete(() =>
+            var blackee = Instantiate(BlackeePrefab, Pan.transform);
+            blackee.transform.localPosition = new Vector3(IndiePosition.position.x, IndiePosition.position.y, 0);
+            blackee.transform.localScale = Vector3.one * .3333f * Grid.GapFactor.x;
+            blackee.transform.DOLocalMove(tpos, .325f).OnComplete(() =>
             {
                 AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Spikes"), Camera.main.transform.position);
             });

@@ -14,13 +14,13 @@ public class GridSystem : MonoBehaviour
         // The <= draws LinesNumber + 1 lines, which bound LinesNumber cells.
         for (int i= 0; i <=LinesNumber.x; i++)
         {
-         var Obj=Instantiate(_verticalLine, transform);
-         Obj.transform.position = _start.position + GapFactor.x * i * Vector3.right +_offset.y*Vector3.up;
+         var line=Instantiate(_verticalLine, transform);
+         line.transform.position = _start.position + GapFactor.x * i * Vector3.right +_offset.y*Vector3.up;
         }
         for (int i = 0; i <= LinesNumber.y; i++)
         {
-         var Obj = Instantiate(_horizontalLine, transform);
-         Obj.transform.position = _start.position + GapFactor.y * i * Vector3.up+_offset.x*Vector3.right;
+         var line = Instantiate(_horizontalLine, transform);
+         line.transform.position = _start.position + GapFactor.y * i * Vector3.up+_offset.x*Vector3.right;
         }
     }
     public Vector2 GetSize()
@@ -31,11 +31,11 @@ public class GridSystem : MonoBehaviour
     {
         float xpos = t.position.x;
         float ypos = t.position.y;
-        float xx = (xpos - _start.position.x)/GapFactor.x;
-        float xy = (ypos - _start.position.y)/GapFactor.y;
+        float cellX = (xpos - _start.position.x)/GapFactor.x;
+        float cellY = (ypos - _start.position.y)/GapFactor.y;
         // Columns count from the left and rows from the top; e.g. gap 2, start 0, x 5 gives column
         // 2.
-        return new Vector2(Mathf.FloorToInt(xx), LinesNumber.y-1-Mathf.FloorToInt(xy));
+        return new Vector2(Mathf.FloorToInt(cellX), LinesNumber.y-1-Mathf.FloorToInt(cellY));
     }
 
     internal void Center(Transform t)
